@@ -16,7 +16,7 @@ namespace BelveFen.Ui.Chart
 		#region DependencyProperties
 
 		public static readonly DependencyProperty PointsSourceProperty
-			= DependencyProperty.Register("PointsSource", typeof(IList<Point>), typeof(SimpleLineGraph), new UIPropertyMetadata(null, (s, e) =>
+			= DependencyProperty.Register("PointsSource", typeof(IList<Point>), typeof(SimpleLineGraph), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender, (s, e) =>
 			{
 				// The handler runs once for the old list and once for the new one, so the
 				// collection-changed subscription always follows the list that is actually drawn.
@@ -29,13 +29,13 @@ namespace BelveFen.Ui.Chart
 			}));
 
 		public static readonly DependencyProperty StrokeProperty
-			= DependencyProperty.Register("Stroke", typeof(Brush), typeof(SimpleLineGraph), new UIPropertyMetadata(Brushes.Black));
+			= DependencyProperty.Register("Stroke", typeof(Brush), typeof(SimpleLineGraph), new FrameworkPropertyMetadata(Brushes.Black, FrameworkPropertyMetadataOptions.AffectsRender));
 
 		public static readonly DependencyProperty StrokeThicknessProperty
-			= DependencyProperty.Register("StrokeThickness", typeof(double), typeof(SimpleLineGraph), new UIPropertyMetadata(1.0));
+			= DependencyProperty.Register("StrokeThickness", typeof(double), typeof(SimpleLineGraph), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
 
 		public static readonly DependencyProperty FillProperty
-			= DependencyProperty.Register("Fill", typeof(Brush), typeof(SimpleLineGraph), new UIPropertyMetadata(null));
+			= DependencyProperty.Register("Fill", typeof(Brush), typeof(SimpleLineGraph), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
 
 		#endregion
 
@@ -125,8 +125,8 @@ namespace BelveFen.Ui.Chart
 
 			observable = points as INotifyCollectionChanged;
 
-			if (!isChanged && observable != null) observable.CollectionChanged -= OnPointsSourceCollectionChanged;
-			else if (isChanged && observable != null) observable.CollectionChanged += OnPointsSourceCollectionChanged;
+			if (!isChanged && observable != null) CollectionChangedEventManager.RemoveHandler(observable, OnPointsSourceCollectionChanged);
+			else if (isChanged && observable != null) CollectionChangedEventManager.AddHandler(observable, OnPointsSourceCollectionChanged);
 		}
 
 		private void OnPointsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
