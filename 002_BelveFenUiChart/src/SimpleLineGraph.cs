@@ -98,8 +98,7 @@ namespace BelveFen.Ui.Chart
 
 		private Point TransformPoint(Point p)
 		{
-			Point transformed = new Point(p.X, p.Y);
-			transformed = TransformPointOverride(transformed);
+			Point transformed = TransformPointOverride(p);
 
 			// Y-Axis is inverted
 			transformed.Y = ActualHeight - transformed.Y;
@@ -121,9 +120,7 @@ namespace BelveFen.Ui.Chart
 		/// </summary>
 		private void OnPointsSourceUpdated(bool isChanged)
 		{
-			INotifyCollectionChanged observable = null;
-
-			observable = points as INotifyCollectionChanged;
+			INotifyCollectionChanged observable = points as INotifyCollectionChanged;
 
 			if (!isChanged && observable != null) CollectionChangedEventManager.RemoveHandler(observable, OnPointsSourceCollectionChanged);
 			else if (isChanged && observable != null) CollectionChangedEventManager.AddHandler(observable, OnPointsSourceCollectionChanged);
